@@ -248,6 +248,11 @@ public class CodeInputSubView_3 : SubView
         motorcycleButton.interactable = motorcycle.IsValidBasic(p, out validity[1]);
         carButton.interactable = car.IsValidBasic(p, out validity[2]);
         heliButton.interactable = helicopter.IsValidBasic(p, out validity[3]);
+        // show every overlay, then hide those whose action is not blocked
+        foreach (var button in new[] { jetButton, motorcycleButton, carButton, heliButton })
+        {
+            button.gameObject.transform.GetChild(0).GetComponent<Image>().enabled = true;
+        }
         // dont show the blocked reason if the action is not blocked
         for (var i = 0; i < validity.Length; i++)
         {

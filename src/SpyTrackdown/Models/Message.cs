@@ -16,7 +16,7 @@ namespace SpyTrackdown.Models
         public string voiceOver;
         public object additionalArguments;
 
-        public Message(Func<string> message, AudioClip clip, string voiceOver = null)
+        public Message(Func<string> message, AudioClip clip = null, string voiceOver = null)
         {
             this.message = message;
             this.clip = clip;

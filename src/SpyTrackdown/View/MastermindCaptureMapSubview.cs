@@ -44,6 +44,9 @@ namespace SpyTrackdown.View
         {
             header = GameObject.FindObjectOfType<PlayerHeader>();
             confirmButton.gameObject.SetActive(false);
+            title.gameObject.SetActive(true);
+            bannerImage.gameObject.SetActive(false);
+            particles.SetActive(false);
             if (arg is Message)
             {
                 message = (Message)arg;

@@ -1,0 +1,4 @@
+namespace SpyTrackdown.Models.Criminals
+{
+    // Declared for Sandbox's using; nothing in it is called.
+}
