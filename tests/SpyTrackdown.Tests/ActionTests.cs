@@ -137,7 +137,7 @@ namespace SpyTrackdown.Tests
             Assert.Equal("MapAnnouncement", Game.View);
             Assert.Equal(red.StatusString(), Game.Text("Message"));
             Game.Click("Continue");
-            Assert.Equal("Enter your second action", Game.Text("Title"));
+            Assert.Equal("Red, enter your second action", Game.Text("Title"));
             Assert.Null(red.interruptMessage);
         }
     }

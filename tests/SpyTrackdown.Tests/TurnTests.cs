@@ -25,7 +25,7 @@ namespace SpyTrackdown.Tests
             Assert.Equal(new[] { "Red", "Blue", "Green", "Yellow" }, master.players.Select(player => player.name));
             Assert.Same(master.players[0], Game.Agent);
             Assert.Equal("CodeInput_4", Game.View);
-            Assert.Equal("Enter your first action", Game.Text("Title"));
+            Assert.Equal("Red, enter your first action", Game.Text("Title"));
             Assert.Equal(6, Game.Text("Debug Text").Split("Covert Agent:").Length - 1);
         }
 
@@ -134,7 +134,7 @@ namespace SpyTrackdown.Tests
             Game.EndTurn();
             Assert.Same(red, Game.Agent);
             Assert.Same(start, red.location);
-            Assert.Equal("Enter your first action", Game.Text("Title"));
+            Assert.Equal("Red, enter your first action", Game.Text("Title"));
 
             Game.Click("Skip", "Enter", "Skip", "Enter");
             master.players[1].skipTurn = true;
@@ -156,7 +156,7 @@ namespace SpyTrackdown.Tests
                 Game.Click("Continue");
             }
             Assert.Equal("CodeInput_4", Game.View);
-            Assert.Equal("Enter your first action", Game.Text("Title"));
+            Assert.Equal("Red, enter your first action", Game.Text("Title"));
             Assert.Same(master.players[0], Game.Agent);
         }
 
@@ -176,7 +176,7 @@ namespace SpyTrackdown.Tests
             Assert.False(master.gameOver);
             Assert.Equal("CodeInput_4", Game.View);
             Assert.Same(master.players[0], Game.Agent);
-            Assert.Equal("Enter your first action", Game.Text("Title"));
+            Assert.Equal("Red, enter your first action", Game.Text("Title"));
         }
 
         [Fact]

@@ -74,7 +74,7 @@ namespace SpyTrackdown.Models
                     MasterController.instance.publicMessages.Add(new Message(delegate { return Local.Localize(this, "covert_agent_discovered_all_reward"); }));
                 }
 
-                yield return RunCoroutine(WaitForAction(Local.Localize("scene_text_CodeInput_first")));
+                yield return RunCoroutine(WaitForAction(Local.Localize(this, "scene_text_CodeInput_first")));
 
                 yield return ShowInterrupt();
 
@@ -82,7 +82,7 @@ namespace SpyTrackdown.Models
 
                 if (skipTurn == false)
                 {
-                    yield return RunCoroutine(WaitForAction(Local.Localize("scene_text_CodeInput_second")));
+                    yield return RunCoroutine(WaitForAction(Local.Localize(this, "scene_text_CodeInput_second")));
 
                     yield return ShowInterrupt();
 
