@@ -49,12 +49,15 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Unloads the scene: OnDestroy on every behaviour, then no objects and no coroutines.
+        /// Unloads the scene: OnDestroy on every behaviour that has woken, then no objects and no coroutines.
         /// </summary>
         public static void Reset()
         {
             foreach (MonoBehaviour behaviour in GameObject.Behaviours())
-                behaviour.SendMessage("OnDestroy");
+            {
+                if (behaviour.awoken)
+                    behaviour.SendMessage("OnDestroy");
+            }
             GameObject.all.Clear();
             Coroutine.StopAll(null);
         }

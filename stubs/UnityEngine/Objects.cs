@@ -238,7 +238,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
-        bool awoken;
+        internal bool awoken;
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine)

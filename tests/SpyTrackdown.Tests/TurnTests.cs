@@ -177,6 +177,8 @@ namespace SpyTrackdown.Tests
             Assert.Equal("CodeInput_4", Game.View);
             Assert.Same(master.players[0], Game.Agent);
             Assert.Equal("Red, enter your first action", Game.Text("Title"));
+            Game.Click("Skip", "Enter", "Skip", "Enter", "Continue");
+            Assert.Equal("PrivateMessage", Game.View);
         }
 
         [Fact]
@@ -191,6 +193,13 @@ namespace SpyTrackdown.Tests
             Assert.True(Game.Agent.skipTurn);
             Game.Click("Confirm");
             Assert.Equal("MapAnnouncement", Game.View);
+
+            Game.EndTurn();
+            Game.Click("Capture");
+            Assert.Null(MainScene.Click("Enter"));
+            FrameDriver.Run(0.3f);
+            Assert.Contains("Title: Checking", MainScene.Render());
+            Assert.DoesNotContain("Banner", MainScene.Render());
         }
 
         [Fact]
