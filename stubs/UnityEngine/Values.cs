@@ -27,7 +27,6 @@ namespace UnityEngine
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
         public override bool Equals(object obj) { return obj is Vector2 && this == (Vector2)obj; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-        public override string ToString() { return "(" + x + ", " + y + ")"; }
     }
 
     public struct Vector3
@@ -139,14 +138,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : generator.Next(min, max);
-        }
-
-        /// <summary>
-        /// The maximum is included.
-        /// </summary>
-        public static float Range(float min, float max)
-        {
-            return min + (float)generator.NextDouble() * (max - min);
         }
     }
 }
