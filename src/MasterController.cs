@@ -38,14 +38,6 @@ public class MasterController : ManagedBehaviour<MasterController>
         {
             regions = JsonConvert.DeserializeObject<List<Region>>(Resources.Load<TextAsset>("Map").text);
         }
-        List<Player> agents = new List<Player>();
-        foreach (JToken entry in JArray.Parse(Resources.Load<TextAsset>("Players").text))
-        {
-            Player player = ScriptableObject.CreateInstance<Player>();
-            JsonConvert.PopulateObject(entry.ToString(), player);
-            agents.Add(player);
-        }
-        players = agents.ToArray();
         actions = new Action[]
         {
             ScriptableObject.CreateInstance<SkipActionAction>(),
@@ -80,7 +72,7 @@ public class MasterController : ManagedBehaviour<MasterController>
     }
 
     /// <summary>
-    /// Stops the turns running and starts a fresh game on the same map.
+    /// Stops the turns running and starts a fresh game on the same map, with new agents.
     /// </summary>
     public void Initialize()
     {
@@ -90,6 +82,7 @@ public class MasterController : ManagedBehaviour<MasterController>
         currentBlocks.Clear();
         currentTraps.Clear();
         covertAgentRankings.Clear();
+        DebugPanel.instance.Clear();
         foreach (Region region in regions)
         {
             region.InitAllNodes();
@@ -97,6 +90,14 @@ public class MasterController : ManagedBehaviour<MasterController>
             covertAgentRankings.Add(region, new List<Player>());
         }
         mastermindLocation = RandomNode();
+        List<Player> agents = new List<Player>();
+        foreach (JToken entry in JArray.Parse(Resources.Load<TextAsset>("Players").text))
+        {
+            Player player = ScriptableObject.CreateInstance<Player>();
+            JsonConvert.PopulateObject(entry.ToString(), player);
+            agents.Add(player);
+        }
+        players = agents.ToArray();
         foreach (Player player in players)
         {
             player.Init();

@@ -279,6 +279,7 @@ public static class MainScene
 
     /// <summary>
     /// Every button has an overlay Image as its first child; the travel buttons' overlays start shown.
+    /// Its onClick call is the scene's, a persistent listener.
     /// </summary>
     static Button MakeButton(string name, GameObject parent, UnityAction onClick, bool overlayShown = false)
     {
@@ -288,7 +289,7 @@ public static class MainScene
         Image overlay = Child("Overlay", go).AddComponent<Image>();
         overlay.sprite = Art("Blocked");
         overlay.enabled = overlayShown;
-        button.onClick.AddListener(onClick);
+        button.onClick.AddPersistentListener(onClick);
         return button;
     }
 

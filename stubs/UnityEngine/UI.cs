@@ -1,22 +1,29 @@
 // Stand-in for Unity's UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems), TextMeshPro (TMPro)
 // and the namespaces the game imports without calling (UnityEngine.SceneManagement, Fabric).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
+    /// <summary>
+    /// Persistent listeners are the scene's (UnityEventTools.AddPersistentListener in the editor):
+    /// they run first, and RemoveAllListeners leaves them.
+    /// </summary>
     public class UnityEvent
     {
+        readonly List<UnityAction> persistent = new List<UnityAction>();
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
+        public void AddPersistentListener(UnityAction call) { persistent.Add(call); }
         public void AddListener(UnityAction call) { listeners.Add(call); }
         public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
-            foreach (UnityAction call in listeners.ToArray())
+            foreach (UnityAction call in persistent.Concat(listeners).ToArray())
                 call();
         }
     }

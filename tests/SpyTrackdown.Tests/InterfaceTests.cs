@@ -141,6 +141,7 @@ namespace SpyTrackdown.Tests
             capture.sub = new GameObject("Sub").AddComponent<TextMeshProUGUI>();
             capture.buttonText = new GameObject("Button Text").AddComponent<TextMeshProUGUI>();
             capture.confirmButton = new GameObject("Confirm").AddComponent<Button>();
+            capture.confirmButton.onClick.AddPersistentListener(capture.ConfirmButtonEvent);
             capture.checkingClip = Resources.Load<AudioClip>("checking");
             capture.Show(new System.Func<bool>(() => false), arg => calls++);
             FrameDriver.Run(0.6f);
@@ -157,6 +158,15 @@ namespace SpyTrackdown.Tests
             FrameDriver.Run(1.5f);
             Assert.Equal("Captured!", capture.title.text);
             Assert.Equal("New game", capture.buttonText.text);
+
+            Player[] players = MasterController.instance.players;
+            capture.Show(new System.Func<bool>(() => false), arg => calls++);
+            Assert.False(capture.confirmButton.gameObject.activeSelf);
+            Assert.Equal("Continue", capture.buttonText.text);
+            FrameDriver.Run(1.5f);
+            capture.confirmButton.onClick.Invoke();
+            Assert.Equal(4, calls);
+            Assert.Same(players, MasterController.instance.players);
         }
     }
 }

@@ -161,9 +161,10 @@ namespace SpyTrackdown.Tests
         }
 
         [Fact]
-        public void CapturingTheMastermindEndsTheGameAndItsButtonStartsANewOne()
+        public void CapturingTheMastermindEndsTheGameAndItsButtonStartsAFreshOne()
         {
             MasterController master = Game.Start();
+            master.players[1].skipTurn = true;
             Game.Agent.location = master.mastermindLocation;
             Game.Click("Capture", "Enter");
             Assert.Equal("MastermindCapture", Game.View);
@@ -177,8 +178,15 @@ namespace SpyTrackdown.Tests
             Assert.Equal("CodeInput_4", Game.View);
             Assert.Same(master.players[0], Game.Agent);
             Assert.Equal("Red, enter your first action", Game.Text("Title"));
-            Game.Click("Skip", "Enter", "Skip", "Enter", "Continue");
-            Assert.Equal("PrivateMessage", Game.View);
+            Assert.Equal(6, Game.Text("Debug Text").Split("Covert Agent:").Length - 1);
+
+            Game.Agent.location = master.mastermindLocation[TravelTypes.MOTORCYCLE];
+            Game.Click("Capture", "Enter");
+            Assert.Equal("Continue", Game.Text("Confirm Text"));
+            Game.Click("Confirm");
+            Assert.Equal("MapAnnouncement", Game.View);
+            Game.EndTurn();
+            Assert.Same(master.players[1], Game.Agent);
         }
 
         [Fact]

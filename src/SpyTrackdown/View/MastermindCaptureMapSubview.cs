@@ -44,6 +44,8 @@ namespace SpyTrackdown.View
         {
             header = GameObject.FindObjectOfType<PlayerHeader>();
             confirmButton.gameObject.SetActive(false);
+            confirmButton.onClick.RemoveAllListeners();
+            buttonText.text = Local.Localize("button_text_continue");
             title.gameObject.SetActive(true);
             bannerImage.gameObject.SetActive(false);
             particles.SetActive(false);
@@ -117,8 +119,8 @@ namespace SpyTrackdown.View
                 buttonText.text = Local.Localize("scene_text_MastermindCapture_button_success");
                 text.text = Local.Localize(parameters, this, "scene_text_MastermindCapture_sub_success");
                 bannerImage.sprite = successSprite;
-                // Only success rebinds the button to reinitialise the game. On failure its
-                // existing listeners are kept.
+                // Only success adds a listener that reinitialises the game; Init takes it off again
+                // on the next show.
                 confirmButton.onClick.RemoveAllListeners();
                 confirmButton.onClick.AddListener(() =>
                 {

@@ -43,6 +43,9 @@ namespace SpyTrackdown.View
             // arg is expected to be a Func<bool>. Anything else leaves it null, and HandleResult
             // then throws.
             isSuccessful = arg as System.Func<bool>;
+            confirmButton.gameObject.SetActive(false);
+            confirmButton.onClick.RemoveAllListeners();
+            buttonText.text = Local.Localize("button_text_continue");
             StartCoroutine(Animation());
         }
 
@@ -92,8 +95,8 @@ namespace SpyTrackdown.View
                 body.text = Local.Localize("scene_text_MastermindCapture_body_success");
                 sub.text = Local.Localize(parameters, this, "scene_text_MastermindCapture_sub_success");
                 buttonText.text = Local.Localize("scene_text_MastermindCapture_button_success");
-                // Success replaces all button listeners with a game reinitialise. Failure keeps
-                // the inspector-assigned ones.
+                // Success adds a game reinitialise to the inspector-assigned listener; Init takes
+                // it off again on the next show.
                 confirmButton.onClick.RemoveAllListeners();
                 confirmButton.onClick.AddListener(() =>
                 {
