@@ -95,14 +95,11 @@ public class MasterController : ManagedBehaviour<MasterController>
         {
             Player player = ScriptableObject.CreateInstance<Player>();
             JsonConvert.PopulateObject(entry.ToString(), player);
+            player.Init();
+            player.location = RandomNode();
             agents.Add(player);
         }
         players = agents.ToArray();
-        foreach (Player player in players)
-        {
-            player.Init();
-            player.location = RandomNode();
-        }
         StartCoroutine(TurnLoop());
     }
 
