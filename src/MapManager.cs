@@ -146,6 +146,8 @@ public class MapManager : SpyTrackdown.View.SubView
     public void AnimateTo(string name)
     {
         this.lastLocation = name;
+        // The previous message's move and zoom stop before this one's start on the shared clock.
+        StopAllCoroutines();
         ResetAll();
         GameObject.Find(name).GetComponentInChildren<Image>().sprite = redMarker;
         StartCoroutine(MoveTo(startingPos, GameObject.Find(name).transform.position));
@@ -229,7 +231,7 @@ public class MapManager : SpyTrackdown.View.SubView
         var current = string.Empty;
         for (var i = 0; i < countries.Count; i++)
         {
-            if (GameObject.Find(this.name) == null)
+            if (GameObject.Find(countries[i]) == null)
             {
                 yield break;
             }

@@ -19,7 +19,7 @@ public class MasterController : ManagedBehaviour<MasterController>
     public static Dictionary<Region, List<Player>> covertAgentRankings = new Dictionary<Region, List<Player>>();
 
     /// <summary>
-    /// Loaded once: every Region built hooks Node.FindThisNode for good.
+    /// Loaded once: every new game is played on the same map.
     /// </summary>
     public static List<Region> regions;
 

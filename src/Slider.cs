@@ -43,7 +43,8 @@ public class Slider : MonoBehaviour, IPointerClickHandler {
 	public SliderMode sliderMode;
 
 	/// <summary>
-	/// Holds the running animation so a new Open or Close can stop it before starting its own.
+	/// Holds the running animation, null at rest, so a new Open or Close can stop it before starting
+	/// its own.
 	/// </summary>
 	private Coroutine currentRoutine;
 
@@ -273,8 +274,9 @@ public class Slider : MonoBehaviour, IPointerClickHandler {
             switch (state) {
                 // Yielding on the returned coroutine waits for the animation to finish, and the
                 // finished animation sets the resting state.
-                case SliderState.OPEN:        yield return Open();     break;
-                case SliderState.CLOSE:       yield return Close();    break;
+                // An animation already running for the state is left to finish.
+                case SliderState.OPEN:        if (currentRoutine == null) yield return Open();     break;
+                case SliderState.CLOSE:       if (currentRoutine == null) yield return Close();    break;
             }
 
             yield return null;
@@ -299,6 +301,7 @@ public class Slider : MonoBehaviour, IPointerClickHandler {
 
 		// The state only reaches OPENED once t has hit 1, so OpenClose stays inert until then.
 		this.state = SliderState.OPENED;
+		currentRoutine = null;
 	}
 
 	public IEnumerator AnimateOut() {
@@ -318,6 +321,7 @@ public class Slider : MonoBehaviour, IPointerClickHandler {
 		} while (t <1f);
 
 		this.state = SliderState.CLOSED;
+		currentRoutine = null;
 	}
 
 

@@ -45,8 +45,11 @@ namespace SpyTrackdown.Tests
             Assert.False(travel.panel.activeSelf);
             Assert.True(travel.anim.GetCurrentAnimatorStateInfo(0).IsName("Closed"));
 
-            Game.Click("Options Window");
             global::Slider options = Panel("Options Window");
+            int opened = 0;
+            options.OnSliderOpen += () => opened++;
+            Game.Click("Options Window");
+            Assert.Equal(1, opened);
             Assert.Equal(global::Slider.SliderState.OPENED, options.state);
             Assert.Equal(options.onScreenPos, ((RectTransform)options.transform).anchoredPosition);
             Assert.Equal(global::Slider.SliderState.CLOSED, Panel("Input Panel").state);

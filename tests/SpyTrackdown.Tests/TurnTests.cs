@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 using SpyTrackdown.Models;
 using SpyTrackdown.Models.Locations;
 using TMPro;
@@ -27,6 +29,11 @@ namespace SpyTrackdown.Tests
             Assert.Equal("CodeInput_4", Game.View);
             Assert.Equal("Red, enter your first action", Game.Text("Title"));
             Assert.Equal(6, Game.Text("Debug Text").Split("Covert Agent:").Length - 1);
+
+            List<Region> reloaded = JsonConvert.DeserializeObject<List<Region>>(Resources.Load<TextAsset>("Map").text);
+            reloaded.ForEach(region => region.InitAllNodes());
+            var fresh = reloaded.SelectMany(region => region.nodes).ToList();
+            Assert.All(fresh.SelectMany(node => node.travelOptions).Where(next => next != null), next => Assert.Contains(next, fresh));
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace SpyTrackdown.View
             // the caller's list in place.
             m.Reverse();
             messages = new Stack<System.Func<string>>(m);
-            if (messages == null || messages.Count < 0)
+            if (messages == null || messages.Count == 0)
             {
                 callback(null);
             }

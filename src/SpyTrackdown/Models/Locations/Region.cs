@@ -22,14 +22,21 @@ namespace SpyTrackdown.Models.Locations
             {"Africa", "C6"}
         };
         private bool _isInitialized = false;
+        private static List<Region> listening = new List<Region>();
 
         /// <summary>
-        /// Subscribes to a static event and never unsubscribes, so every Region ever built answers
-        /// node lookups.
+        /// Subscribes to a static event, so every Region of a load answers its nodes' lookups. A
+        /// Region built after others have linked their nodes starts a new load: those stop answering.
         /// </summary>
         public Region()
         {
+            foreach (Region old in listening.FindAll(region => region._isInitialized))
+            {
+                Node.FindThisNode -= old.FindNode;
+            }
+            listening.RemoveAll(region => region._isInitialized);
             Node.FindThisNode += FindNode;
+            listening.Add(this);
         }
 
         /// <summary>
@@ -102,9 +109,8 @@ namespace SpyTrackdown.Models.Locations
 
         override public int GetHashCode()
         {
-            // The hash is by reference while Equals compares names, so two equal regions can have
-            // different hashes.
-            return base.GetHashCode();
+            // The hash is by name, as Equals compares names.
+            return name != null ? name.GetHashCode() : 0;
         }
     }
 }
