@@ -24,12 +24,12 @@ public class CodeInputSubView : SpyTrackdown.View.SubView {
 	#region Events
 	public void TypeX() {
 		Type(buttonType.X);
-		ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
+		AudioManager.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
 	}
 
 	public void TypeO() {
 		Type(buttonType.O);
-		ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
+		AudioManager.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
 	}
 
 	public void Type(buttonType type) {
@@ -44,7 +44,7 @@ public class CodeInputSubView : SpyTrackdown.View.SubView {
 					value += (int)Mathf.Pow(2, (3 - i));
 				}
 			}
-			currentAction = ManagedBehaviour<MasterController>.instance.actions[value];
+			currentAction = MasterController.instance.actions[value];
 			// Show msg here!
 			if (currentAction != null) {
 				string msg;
@@ -65,7 +65,7 @@ public class CodeInputSubView : SpyTrackdown.View.SubView {
 
 	public void EnterEvent() {
 		if (currentAction != null) {
-			ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
+			AudioManager.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
 			// Matches the exact type only. A status report runs here with this view's callback and
 			// arg instead of being handed to the callback.
 			if (currentAction.GetType() == typeof(StatusReportAction)) {

@@ -30,12 +30,12 @@ public class CodeInputSubView_2 : SpyTrackdown.View.SubView {
 	#region Events
 	public void TypeX() {
 		Type(buttonType.X);
-		ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
+		AudioManager.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
 	}
 
 	public void TypeO() {
 		Type(buttonType.O);
-		ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
+		AudioManager.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
 	}
 
 	public void Type(buttonType type) {
@@ -49,7 +49,7 @@ public class CodeInputSubView_2 : SpyTrackdown.View.SubView {
 				}
 			}
 			// Same decoding as CodeInputSubView: XOXO gives 8 + 2 = 10.
-			currentAction = ManagedBehaviour<MasterController>.instance.actions[value];
+			currentAction = MasterController.instance.actions[value];
 			CheckAction();
 		}
 		else if (myString.Length > 4) {
@@ -107,7 +107,7 @@ public class CodeInputSubView_2 : SpyTrackdown.View.SubView {
 	}
 	public void EnterEvent() {
 		if (currentAction != null) {
-			ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
+			AudioManager.instance.PlayOneShot("Button1", source:AudioManager.AudioSourceIndex.Two);
 			// Matches the exact type only. A status report is executed here with this view's
 			// callback and arg rather than returned.
 			if (currentAction.GetType() == typeof(StatusReportAction)) {

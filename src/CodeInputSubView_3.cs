@@ -40,13 +40,13 @@ public class CodeInputSubView_3 : SubView
     public void TypeX()
     {
         Type(buttonType.X);
-        ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+        AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
     }
 
     public void TypeO()
     {
         Type(buttonType.O);
-        ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+        AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
     }
 
     /// <summary>
@@ -75,7 +75,7 @@ public class CodeInputSubView_3 : SubView
                 }
             }
 
-            currentAction = ManagedBehaviour<MasterController>.instance.actions[number];
+            currentAction = MasterController.instance.actions[number];
             CheckAction();
         }
         else if (myString.Length > 4)
@@ -178,7 +178,7 @@ public class CodeInputSubView_3 : SubView
             inputScreen.SetAction(currentAction.image, description);
             if (isValid && currentAction.GetType() != typeof(BasicMotionAction))
             {
-                ManagedBehaviour<AudioManager>.instance.Play(currentAction.clip, false, AudioManager.AudioSourceIndex.Two);
+                AudioManager.instance.Play(currentAction.clip, false, AudioManager.AudioSourceIndex.Two);
             }
         }
     }
@@ -195,7 +195,7 @@ public class CodeInputSubView_3 : SubView
             //Model layer is updated here
             if (currentAction != null)
             {
-                ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+                AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
                 if (currentAction != null && currentAction.GetType() == typeof(StatusReportAction))
                 {
                     var statusAction = currentAction as StatusReportAction;

@@ -114,7 +114,7 @@ public class MapManager : SpyTrackdown.View.SubView
         // looks it up by name.
         AnimateTo((string)message.additionalArguments);
         text.text = message.message();
-        ManagedBehaviour<JukeBox>.instance.StopThenPlay(message.voiceOver);
+        JukeBox.instance.StopThenPlay(message.voiceOver);
     }
 
     protected void RunList(List<Message> messages)

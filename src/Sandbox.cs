@@ -9,12 +9,12 @@ public class Sandbox : MonoBehaviour {
 	ManagedRoutine routine;
 	void Start () {
 		// Starts with a StopThenPlay call so nothing carries over when this scene opens.
-		ManagedBehaviour<JukeBox>.instance.StopThenPlay(string.Empty);
+		JukeBox.instance.StopThenPlay(string.Empty);
 	}
 
 	public IEnumerator Skip() {
 		yield return new WaitForSeconds(1f);
-		ManagedBehaviour<JukeBox>.instance.Skip();
+		JukeBox.instance.Skip();
 
 	}
 
@@ -22,19 +22,19 @@ public class Sandbox : MonoBehaviour {
 		yield return new WaitForSeconds(1.5f);
 		// The same string is sent twice, 1.5 seconds apart, so the second call lands after the
 		// first has started.
-		ManagedBehaviour<JukeBox>.instance.PlayThenResume("N10+N9+N8+N7+N6+N5+N4+N3+N2+N1");
+		JukeBox.instance.PlayThenResume("N10+N9+N8+N7+N6+N5+N4+N3+N2+N1");
 
 		yield return new WaitForSeconds(1.5f);
-		ManagedBehaviour<JukeBox>.instance.PlayThenResume("N10+N9+N8+N7+N6+N5+N4+N3+N2+N1");
+		JukeBox.instance.PlayThenResume("N10+N9+N8+N7+N6+N5+N4+N3+N2+N1");
 	}
 
 	public IEnumerator Pause() {
 		yield return new WaitForSeconds(1f);
-		ManagedBehaviour<JukeBox>.instance.Pause();
+		JukeBox.instance.Pause();
 
 		// Stays paused for five seconds before resuming.
 		yield return new WaitForSeconds(5f);
-		ManagedBehaviour<JukeBox>.instance.Unpause();
+		JukeBox.instance.Unpause();
 	}
 
 	public IEnumerator TestRoutine() {

@@ -36,7 +36,7 @@ namespace SpyTrackdown.View {
             }
 
             messages[0].PlayClipIfExists();
-			ManagedBehaviour<JukeBox>.instance.StopThenPlay(messages[0].voiceOver);
+			JukeBox.instance.StopThenPlay(messages[0].voiceOver);
 
             messageText.text = messages[0].message();
             // The cast does not copy the list, so this empties the caller's own list one message
@@ -46,7 +46,7 @@ namespace SpyTrackdown.View {
             confirmButtonText.text = messages.Count > 0 ? Local.Localize("button_text_next") : Local.Localize("button_text_continue");
         }
         public void PlaySound() {
-			ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1f, AudioManager.AudioSourceIndex.Two);
+			AudioManager.instance.PlayOneShot("Button1", 1f, AudioManager.AudioSourceIndex.Two);
         }
     }
 

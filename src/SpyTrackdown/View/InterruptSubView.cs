@@ -22,7 +22,7 @@ namespace SpyTrackdown.View
 
         public void ConfirmButtonEvent()
         {
-            ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+            AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
             if(callback != null) callback.Invoke(null);
         }
     }

@@ -63,13 +63,13 @@ namespace SpyTrackdown.View
         private IEnumerator Animation()
         {
             title.text = Local.Localize("scene_text_MastermindCapture_sub");
-            ManagedBehaviour<JukeBox>.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA");
-            ManagedBehaviour<JukeBox>.instance.QueueOutput("^0.25+MMA-Checking+^0.75+MMA-Standby");
-            ManagedBehaviour<AudioManager>.instance.Play(checkingClip, false, AudioManager.AudioSourceIndex.Two, 1f);
+            JukeBox.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA");
+            JukeBox.instance.QueueOutput("^0.25+MMA-Checking+^0.75+MMA-Standby");
+            AudioManager.instance.Play(checkingClip, false, AudioManager.AudioSourceIndex.Two, 1f);
             StartCoroutine(PulseText());
             //we play this for as long as the check audio is playing
             StartCoroutine(SearchTour(GenerateAnimationList(endTarget, (int)checkingClip.length / (int)totalAnimationTime + 1)));
-            while (ManagedBehaviour<AudioManager>.instance.IsSourcePlayingThisClipName(AudioManager.AudioSourceIndex.Two, checkingClip.name))
+            while (AudioManager.instance.IsSourcePlayingThisClipName(AudioManager.AudioSourceIndex.Two, checkingClip.name))
             {
                 yield return null;
             }
@@ -112,9 +112,9 @@ namespace SpyTrackdown.View
             bannerImage.gameObject.SetActive(true);
             if (isSuccessful())
             {
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA-Success");
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-Hero");
-                ManagedBehaviour<AudioManager>.instance.Play(successClip, false, AudioManager.AudioSourceIndex.Two, .4f);
+                JukeBox.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA-Success");
+                JukeBox.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-Hero");
+                AudioManager.instance.Play(successClip, false, AudioManager.AudioSourceIndex.Two, .4f);
                 particles.SetActive(true);
                 buttonText.text = Local.Localize("scene_text_MastermindCapture_button_success");
                 text.text = Local.Localize(parameters, this, "scene_text_MastermindCapture_sub_success");
@@ -124,24 +124,24 @@ namespace SpyTrackdown.View
                 confirmButton.onClick.RemoveAllListeners();
                 confirmButton.onClick.AddListener(() =>
                 {
-                    ManagedBehaviour<MasterController>.instance.Initialize();
+                    MasterController.instance.Initialize();
                 });
             }
             else
             {
                 bannerImage.sprite = failureSprite;
                 text.text = Local.Localize(parameters, this, "scene_text_MastermindCapture_sub_failure");
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("MMA-Failure");
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-LoseTurn");
+                JukeBox.instance.QueueOutput("MMA-Failure");
+                JukeBox.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-LoseTurn");
 
-                ManagedBehaviour<AudioManager>.instance.Play(failClip, false, AudioManager.AudioSourceIndex.Two, .4f); ;
+                AudioManager.instance.Play(failClip, false, AudioManager.AudioSourceIndex.Two, .4f); ;
             }
             confirmButton.gameObject.SetActive(true);
         }
 
         public void ConfirmButtonEvent()
         {
-            ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+            AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
             if (callback != null)
             {
                 callback(null);

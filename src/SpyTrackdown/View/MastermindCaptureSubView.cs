@@ -54,12 +54,12 @@ namespace SpyTrackdown.View
             title.text = Local.Localize("scene_text_MastermindCapture_title");
             body.text = Local.Localize("scene_text_MastermindCapture_body");
             sub.text = Local.Localize("scene_text_MastermindCapture_sub");
-            ManagedBehaviour<JukeBox>.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA");
-            ManagedBehaviour<JukeBox>.instance.QueueOutput("^0.25+MMA-Checking+^0.75+MMA-Standby");
+            JukeBox.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA");
+            JukeBox.instance.QueueOutput("^0.25+MMA-Checking+^0.75+MMA-Standby");
             var timeStamp = Time.time + 0.5f;
             var i = 0;
-            ManagedBehaviour<AudioManager>.instance.Play(checkingClip, false, AudioManager.AudioSourceIndex.Two, 1f);
-            while (ManagedBehaviour<AudioManager>.instance.IsSourcePlayingThisClipName(AudioManager.AudioSourceIndex.Two, checkingClip.name))
+            AudioManager.instance.Play(checkingClip, false, AudioManager.AudioSourceIndex.Two, 1f);
+            while (AudioManager.instance.IsSourcePlayingThisClipName(AudioManager.AudioSourceIndex.Two, checkingClip.name))
             {
                 // Every 0.5 s a dot is added; every fourth tick resets the text, so it cycles
                 // through zero to three dots.
@@ -88,9 +88,9 @@ namespace SpyTrackdown.View
             parameters.Add("player_name", MasterController.currentPlayer.name);
             if (isSuccessful())
             {
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA-Success");
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-Hero");
-                ManagedBehaviour<AudioManager>.instance.Play(successClip, false, AudioManager.AudioSourceIndex.Two, .4f);
+                JukeBox.instance.QueueOutput("AGENT+" + MasterController.currentPlayer.name + "+MMA-Success");
+                JukeBox.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-Hero");
+                AudioManager.instance.Play(successClip, false, AudioManager.AudioSourceIndex.Two, .4f);
                 title.text = Local.Localize("scene_text_MastermindCapture_title_success");
                 body.text = Local.Localize("scene_text_MastermindCapture_body_success");
                 sub.text = Local.Localize(parameters, this, "scene_text_MastermindCapture_sub_success");
@@ -100,15 +100,15 @@ namespace SpyTrackdown.View
                 confirmButton.onClick.RemoveAllListeners();
                 confirmButton.onClick.AddListener(() =>
                 {
-                    ManagedBehaviour<MasterController>.instance.Initialize();
+                    MasterController.instance.Initialize();
                 });
             }
             else
             {
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("MMA-Failure");
-                ManagedBehaviour<JukeBox>.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-LoseTurn");
+                JukeBox.instance.QueueOutput("MMA-Failure");
+                JukeBox.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-LoseTurn");
 
-                ManagedBehaviour<AudioManager>.instance.Play(failClip, false, AudioManager.AudioSourceIndex.Two, .4f);
+                AudioManager.instance.Play(failClip, false, AudioManager.AudioSourceIndex.Two, .4f);
                 title.text = Local.Localize("scene_text_MastermindCapture_title_failure");
                 body.text = Local.Localize("scene_text_MastermindCapture_body_failure");
                 sub.text = Local.Localize(parameters, this, "scene_text_MastermindCapture_sub_failure");
@@ -117,7 +117,7 @@ namespace SpyTrackdown.View
 
         public void ConfirmButtonEvent()
         {
-            ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+            AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
             if (callback != null)
             {
                 callback(null);

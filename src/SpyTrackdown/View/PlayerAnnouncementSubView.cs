@@ -54,13 +54,13 @@ namespace SpyTrackdown.View
 
         IEnumerator WaitForAudio()
         {
-            yield return ManagedBehaviour<AudioManager>.instance.WaitForAudioSource(AudioManager.AudioSourceIndex.Two);
+            yield return AudioManager.instance.WaitForAudioSource(AudioManager.AudioSourceIndex.Two);
             // Waits for the shared audio source to become free, then plays this message's clip, so
             // announcements do not overlap other sound on source Two.
-            yield return ManagedBehaviour<AudioManager>.instance.PlayThenWait(messages[0].GetAudioClipIfExists(), false, AudioManager.AudioSourceIndex.Two);
+            yield return AudioManager.instance.PlayThenWait(messages[0].GetAudioClipIfExists(), false, AudioManager.AudioSourceIndex.Two);
             if (!string.IsNullOrEmpty(messages[0].voiceOver))
             {
-                ManagedBehaviour<JukeBox>.instance.StopThenPlay(messages[0].voiceOver);
+                JukeBox.instance.StopThenPlay(messages[0].voiceOver);
             }
             button.interactable = true;
             // The message is removed only after its audio, so messages[0] still refers to the
@@ -72,7 +72,7 @@ namespace SpyTrackdown.View
 
         public void PlaySound()
         {
-            ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+            AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
         }
     }
 }

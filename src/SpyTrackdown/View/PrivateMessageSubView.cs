@@ -54,10 +54,10 @@ namespace SpyTrackdown.View
         public IEnumerator AudioPlaySequence()
         {
             yield return null;
-            ManagedBehaviour<AudioManager>.instance.PlayThenWait(callClip, false, AudioManager.AudioSourceIndex.Two);
+            AudioManager.instance.PlayThenWait(callClip, false, AudioManager.AudioSourceIndex.Two);
             if (MasterController.currentPlayer != null)
             {
-                ManagedBehaviour<JukeBox>.instance.StopThenPlay("AGENT+" + MasterController.currentPlayer.name + "+S-END");
+                JukeBox.instance.StopThenPlay("AGENT+" + MasterController.currentPlayer.name + "+S-END");
             }
         }
 
@@ -97,13 +97,13 @@ namespace SpyTrackdown.View
             // page everything is cleared and the callback runs.
             if (messages != null && messages.Count > 1)
             {
-                ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+                AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
                 oldMessages.Push(messages.Pop());
                 HandleMessages();
             }
             else if (callback != null)
             {
-                ManagedBehaviour<AudioManager>.instance.Play(destroyMessageClip);
+                AudioManager.instance.Play(destroyMessageClip);
                 if (messages != null)
                 {
                     messages.Clear();
@@ -119,7 +119,7 @@ namespace SpyTrackdown.View
 
         public void BackButtonEvent()
         {
-            ManagedBehaviour<AudioManager>.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
+            AudioManager.instance.PlayOneShot("Button1", 1, AudioManager.AudioSourceIndex.Two);
             if (oldMessages != null && oldMessages.Count > 0)
             {
                 messages.Push(oldMessages.Pop());

@@ -5,7 +5,7 @@ using System;
 namespace SpyTrackdown.View {
 
     public abstract class SubView : MonoBehaviour {
-        protected Localization.Localizer Local { get { return ManagedBehaviour<Localization.Localizer>.instance; } }
+        protected Localization.Localizer Local { get { return Localization.Localizer.instance; } }
 
         protected Action<object> callback;
         protected object arg;
