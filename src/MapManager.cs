@@ -157,8 +157,7 @@ public class MapManager : SpyTrackdown.View.SubView
     public void ZoomTo(string name)
     {
         ResetAll();
-        var newcampos = GameObject.Find(name).transform.position;
-        MoveCameraTo(newcampos);
+        MoveCameraTo(GameObject.Find(name).transform.position);
         StartCoroutine(Zoom(endCameraSize));
     }
 
@@ -272,8 +271,7 @@ public class MapManager : SpyTrackdown.View.SubView
 
     protected void MoveCameraTo(Vector3 position)
     {
-        var temp = new Vector3(position.x, position.y, -10);
-        cam.transform.position = temp;
+        cam.transform.position = new Vector3(position.x, position.y, -10);
     }
 
     protected IEnumerator Zoom(float cameraSize)
@@ -286,8 +284,7 @@ public class MapManager : SpyTrackdown.View.SubView
 
             // Its just a ease function
             t = t * t * t * (t * (6f * t - 15f) + 10);
-            var temp = Mathf.Lerp(currentSize, cameraSize, t);
-            cam.orthographicSize = temp;
+            cam.orthographicSize = Mathf.Lerp(currentSize, cameraSize, t);
             yield return null;
             currentAnimationTime += Time.deltaTime;
         }
@@ -306,8 +303,7 @@ public class MapManager : SpyTrackdown.View.SubView
             t = currentAnimationTime / totalAnimTime;
 
             t = t * t * t * (t * (6f * t - 15f) + 10);
-            var temp = Mathf.Lerp(currentSize, cameraSize, t);
-            cam.orthographicSize = temp;
+            cam.orthographicSize = Mathf.Lerp(currentSize, cameraSize, t);
             yield return null;
             currentAnimationTime += Time.deltaTime;
         }

@@ -305,7 +305,6 @@ public class Slider : MonoBehaviour, IPointerClickHandler {
 	}
 
 	public IEnumerator AnimateOut() {
-		float totalTime = animationLength;
 
 
 		float t = Time.deltaTime;

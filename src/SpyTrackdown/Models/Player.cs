@@ -403,7 +403,7 @@ namespace SpyTrackdown.Models
                         { "lastLoc.region.name", lastLoc },
                         { "cardsToAward", cardsToAward }
                     }, this, cardsToAward == 1 ? "covert_agent_card_reward_singular" : "covert_agent_card_reward");
-                }, Resources.Load<AudioClip>("takeCards"), cardsToAward == 1 ? "AGENT+" + name.ToString() + "+R-END-SING+" + Region.CountryClipNames[lastLoc.region.id] : "AGENT+" + name.ToString() + "+R1+N" + cardsToAward + "+R-END+" + Region.CountryClipNames[lastLoc.region.id]));
+                }, Resources.Load<AudioClip>("takeCards"), cardsToAward == 1 ? "AGENT+" + name + "+R-END-SING+" + Region.CountryClipNames[lastLoc.region.id] : "AGENT+" + name + "+R1+N" + cardsToAward + "+R-END+" + Region.CountryClipNames[lastLoc.region.id]));
 
                 cardAwards = 0;
             

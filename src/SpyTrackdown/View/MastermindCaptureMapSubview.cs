@@ -134,7 +134,7 @@ namespace SpyTrackdown.View
                 JukeBox.instance.QueueOutput("MMA-Failure");
                 JukeBox.instance.QueueOutput("^0.8+AGENT+" + MasterController.currentPlayer.name + "+MMA-LoseTurn");
 
-                AudioManager.instance.Play(failClip, false, AudioManager.AudioSourceIndex.Two, .4f); ;
+                AudioManager.instance.Play(failClip, false, AudioManager.AudioSourceIndex.Two, .4f);
             }
             confirmButton.gameObject.SetActive(true);
         }

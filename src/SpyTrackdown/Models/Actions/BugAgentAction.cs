@@ -30,11 +30,11 @@ namespace SpyTrackdown.Models.Actions
             int distanceToMM = Pathfinding.instance.ShortestDistance(playerToBug.location,
                 MasterController.instance.mastermindLocation);
 
-            player.privateMessages.Add(new System.Func<string>(() => Localizer.instance.Localize(new Dictionary<string, object>()
+            player.privateMessages.Add(() => Localizer.instance.Localize(new Dictionary<string, object>()
             {
                 {"playerToBug.name", playerToBug},
                 {"distanceToMM",distanceToMM}
-            }, this, distanceToMM == 1 ? "action_text_BugAnotherAgent_singular" : "action_text_BugAnotherAgent")));
+            }, this, distanceToMM == 1 ? "action_text_BugAnotherAgent_singular" : "action_text_BugAnotherAgent"));
         }
     }
 }

@@ -60,7 +60,7 @@ namespace SpyTrackdown.Models.Actions
                     MasterController.currentTraps.Add(place, player);
 
                     // The text is localized when the message is read, not when the trap is placed.
-                    player.privateMessages.Add(new System.Func<string>(() =>
+                    player.privateMessages.Add(() =>
                     {
                         Localizer local = Localizer.instance;
                         switch (place)
@@ -76,7 +76,7 @@ namespace SpyTrackdown.Models.Actions
                             default:
                                 return "You have placed a trap on travel by " + place;
                         }
-                    }));
+                    });
                 }
             }
         }

@@ -30,7 +30,7 @@ namespace SpyTrackdown.Models.Actions
                 {"pointNode.zoneId", pointNode}
             };
 
-            player.privateMessages.Add(new System.Func<string>(() => Localizer.instance.Localize(dict, this, "action_text_PointTo") ));
+            player.privateMessages.Add(() => Localizer.instance.Localize(dict, this, "action_text_PointTo"));
         }
     }
 }

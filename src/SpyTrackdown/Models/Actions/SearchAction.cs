@@ -23,10 +23,10 @@ namespace SpyTrackdown.Models.Actions
         public void DelayedExecution(Player player)
         {
             int distanceToMM = Pathfinding.instance.ShortestDistance(player.location, MasterController.instance.mastermindLocation);
-            player.privateMessages.Add(new System.Func<string>(() => Localizer.instance.Localize(new Dictionary<string, object>()
+            player.privateMessages.Add(() => Localizer.instance.Localize(new Dictionary<string, object>()
             {
                 {"distanceToMM", distanceToMM}
-            }, this, distanceToMM == 1 ? "action_text_Search_singular" : "action_text_Search")));
+            }, this, distanceToMM == 1 ? "action_text_Search_singular" : "action_text_Search"));
         }
     }
 }

@@ -66,8 +66,7 @@ namespace SpyTrackdown.Models.Locations
         public void PickRandomCovertAgentLocation()
         {
             covertAgentLocation = GetRandomNode();
-            var debugLine = "Covert Agent: " + covertAgentLocation.FullReport();
-            DebugPanel.instance.AddLine(debugLine);
+            DebugPanel.instance.AddLine("Covert Agent: " + covertAgentLocation.FullReport());
         }
 
         public Node GetRandomNode()
