@@ -24,8 +24,8 @@ public class ResizeMask : MonoBehaviour
 
         transform.localScale = new Vector3(1, 1, 1);
 
-        float width = sr.sprite.bounds.size.y;
+        float spriteHeight = sr.sprite.bounds.size.y;
         float worldScreenHeight = Camera.main.orthographicSize * 1.2f;
-        transform.localScale = new Vector3(worldScreenHeight / width, worldScreenHeight / width, 1);
+        transform.localScale = new Vector3(worldScreenHeight / spriteHeight, worldScreenHeight / spriteHeight, 1);
     }
 }

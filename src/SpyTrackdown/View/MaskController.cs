@@ -37,9 +37,9 @@ namespace SpyTrackdown.View
         void UpdateRectSize()
         {
             float screenRatioWidth = Screen.width / (float)Screen.height;
-            float screenRatioHeight = Camera.main.orthographicSize;
+            float orthographicSize = Camera.main.orthographicSize;
 
-            mask.size = new Vector2((screenRatioHeight * 2 * screenRatioWidth) * xFillPercentage, (screenRatioHeight * 2) * yFillPercentage);
+            mask.size = new Vector2((orthographicSize * 2 * screenRatioWidth) * xFillPercentage, (orthographicSize * 2) * yFillPercentage);
         }
     }
 }
